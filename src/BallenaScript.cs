@@ -140,6 +140,9 @@ public class BallenaScript : MonoBehaviour {
 			if(tutorial){
 				// Delay before the first tutorial step, so the intro animation can play out.
 				Invoke("ActivateTutorial",1.6f);
+			}else if(firstTime && CustomPlayerPrefs.GetInt("PURCHASED_OBJECT")!=0){
+				// A new run, not a continue, starts with the object bought in the Objects scene.
+				bonusScript.ActivateObjectBonus(new BonusType[]{BonusType.NONE,BonusType.MULTIPLIER,BonusType.INVISIBLE,BonusType.SHIELD}[CustomPlayerPrefs.GetInt("PURCHASED_OBJECT")]);
 			}
 
 			return;
