@@ -138,9 +138,8 @@ public static class Example
 		GameObject other = Engine.Objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy);
 		if (whale == null) return "no whale here";
 		if (other == null || other.GetComponent<Collider2D> () == null || !other.GetComponent<Collider2D> ().enabled) return name + " has no collider on";
-		GameObject side = new [] { whale, whale.transform.GetChild (0).gameObject }.FirstOrDefault (o => o.activeInHierarchy && o.GetComponent<Collider2D> ().enabled);
-		if (side == null) return "the whale has no collider on";
-		Engine.Collide (whale, side, other);
+		if (!new [] { whale, whale.transform.GetChild (0).gameObject }.Any (o => o.activeInHierarchy && o.GetComponent<Collider2D> ().enabled)) return "the whale has no collider on";
+		Engine.Collide (whale, other);
 		return null;
 	}
 
@@ -187,6 +186,8 @@ public static class Example
 		Make ("multiplierText", Make ("multiplierImage", null, typeof (Image)).transform, typeof (Text));
 		Make ("multiplierSmallText", Make ("multiplierSmallImage", null, typeof (Image)).transform, typeof (Text));
 		Make ("exitText", Make ("exitImage", null, typeof (Image)).transform, typeof (Text));
+		// The hand shows with the tutorial's text; the short hint shows the text alone.
+		Make ("tutorialHand", Make ("tutorialText", null, typeof (Text)).transform, typeof (Image));
 		Button ("continueButton", null, "continueText", "continueMoneyText");
 		Button ("continueVideoButton", null, "continueVideoText");
 		Button ("earnCoinsButton", null, "earnCoinsText");
@@ -230,7 +231,7 @@ public static class Example
 		// What the game only ever shows starts hidden, as in the game's scenes.
 		foreach (string name in new [] { "quickShop", "infoBlur", "homeButton", "scoreText", "toNextLevelText", "maxScoreTextSmall", "continueButton", "continueVideoButton",
 			"earnCoinsButton", "rateUsButton", "rateMoneyTextIcon", "giftButton", "newWhaleButton", "unlockButton", "toLevelUpButton", "finalScoreText", "newLevelText",
-			"levelUpText", "tutorialText", "tutorialHand", "pauseButton", "waitText", "multiplierSmallImage" })
+			"levelUpText", "tutorialText", "pauseButton", "waitText", "multiplierSmallImage" })
 			Find (name).SetActive (false);
 	}
 
@@ -347,7 +348,7 @@ public static class Example
 					else if (typeof (Component).IsAssignableFrom (type))
 					{
 						bool named = scene.Any (o => string.Equals (o.name, field.Name, StringComparison.OrdinalIgnoreCase));
-						GameObject go = named || script.GetComponent (type) == null ? Find (field.Name) : script.gameObject;
+						GameObject go = named || type == typeof (Transform) || script.GetComponent (type) == null ? Find (field.Name) : script.gameObject;
 						field.SetValue (script, Add (go, type));
 					}
 				}

@@ -277,13 +277,13 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A body meets another object: the body's scripts get OnCollisionEnter2D with the other, and the
-		/// other's scripts with the body's collider that touched it (the body itself or a child of it).
+		/// Two objects collide: each one's scripts get OnCollisionEnter2D with the other. As in Unity, a
+		/// collider on a child of a body counts as the body's, so the objects here are the bodies.
 		/// </summary>
-		public static void Collide (GameObject body, GameObject bodyCollider, GameObject other)
+		public static void Collide (GameObject a, GameObject b)
 		{
-			foreach (MonoBehaviour behaviour in body.GetComponents<MonoBehaviour> ()) Call (behaviour, "OnCollisionEnter2D", new Collision2D (other));
-			foreach (MonoBehaviour behaviour in other.GetComponents<MonoBehaviour> ()) Call (behaviour, "OnCollisionEnter2D", new Collision2D (bodyCollider));
+			foreach (MonoBehaviour behaviour in a.GetComponents<MonoBehaviour> ()) Call (behaviour, "OnCollisionEnter2D", new Collision2D (b));
+			foreach (MonoBehaviour behaviour in b.GetComponents<MonoBehaviour> ()) Call (behaviour, "OnCollisionEnter2D", new Collision2D (a));
 		}
 
 		private static List<MonoBehaviour> Behaviours ()

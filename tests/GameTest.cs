@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using OnePF;
 using UnityEngine;
 using Xunit;
@@ -32,8 +34,16 @@ public abstract class GameTest : IDisposable
 
 	protected string Log { get { return log.ToString (); } }
 
+	/// <summary>
+	/// Starts the program anew: the scripts' static fields and the stand-ins' listeners begin empty, as in a
+	/// new process.
+	/// </summary>
 	protected void Start (RuntimePlatform platform = RuntimePlatform.Android)
 	{
+		Assembly game = typeof (GameControllerScript).Assembly;
+		foreach (FieldInfo field in game.GetTypes ().Concat (typeof (Engine).Assembly.GetTypes ()).Where (t => !t.ContainsGenericParameters).SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
+			if (!field.IsInitOnly && !field.IsLiteral && (field.DeclaringType.Assembly == game || typeof (Delegate).IsAssignableFrom (field.FieldType)))
+				field.SetValue (null, field.FieldType.IsValueType ? Activator.CreateInstance (field.FieldType) : null);
 		Example.Start (folder, platform);
 	}
 
