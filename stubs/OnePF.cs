@@ -1,7 +1,7 @@
 // Stand-in for OnePF's OpenIAB billing plugin. Billing is supported, and the inventory lists the queried
 // products with no purchases. Every purchase answers unpaid (purchaseFailedEvent) and a restore restores
 // nothing, unless a test's own call marked a product paid (OpenIAB.paid, visible to the tests only);
-// nothing else marks one.
+// nothing else marks one. Like the store's, the answers to a purchase or a restore come a second later.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,8 +82,8 @@ namespace OnePF
 		public static void purchaseProduct (string sku, string developerPayload = "")
 		{
 			Debug.Log ("OpenIAB: purchase " + sku + (paid.Contains (sku) ? ": paid" : ": unpaid"));
-			if (paid.Contains (sku)) OpenIABEventManager.purchaseSucceededEvent?.Invoke (new Purchase { Sku = sku });
-			else OpenIABEventManager.purchaseFailedEvent?.Invoke (-1005, "unpaid");
+			if (paid.Contains (sku)) Engine.Later (1f, () => OpenIABEventManager.purchaseSucceededEvent?.Invoke (new Purchase { Sku = sku }));
+			else Engine.Later (1f, () => OpenIABEventManager.purchaseFailedEvent?.Invoke (-1005, "unpaid"));
 		}
 
 		public static void consumeProduct (Purchase purchase)
@@ -95,8 +95,10 @@ namespace OnePF
 		public static void restoreTransactions ()
 		{
 			Debug.Log ("OpenIAB: restore");
-			foreach (string sku in paid.ToList ()) OpenIABEventManager.transactionRestoredEvent?.Invoke (sku);
-			OpenIABEventManager.restoreSucceededEvent?.Invoke ();
+			Engine.Later (1f, () => {
+				foreach (string sku in paid.ToList ()) OpenIABEventManager.transactionRestoredEvent?.Invoke (sku);
+				OpenIABEventManager.restoreSucceededEvent?.Invoke ();
+			});
 		}
 	}
 }

@@ -183,6 +183,8 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject> ();
 		internal static readonly List<Pending> invokes = new List<Pending> ();
 		internal static readonly List<Object> pendingDestroy = new List<Object> ();
+		private static readonly List<(int frame, Action action)> later = new List<(int, Action)> ();
+		private static int frames;
 		private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action> ();
 		private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo> ();
 		internal static bool loading;
@@ -205,6 +207,9 @@ namespace UnityEngine
 
 		public static void AddScene (string name, Action build) { builders [name] = build; }
 
+		/// <summary>Runs the action at the start of a frame that many seconds on, as an outside answer.</summary>
+		public static void Later (float seconds, Action action) { later.Add ((frames + (int) Math.Ceiling (seconds / FrameTime), action)); }
+
 		/// <summary>Every live object, in the order they were made.</summary>
 		public static IEnumerable<GameObject> Objects { get { return objects.ToList (); } }
 
@@ -214,6 +219,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.Where (o => o.transform.parent == null).ToList ()) DestroyTree (go);
 			invokes.Clear ();
 			pendingDestroy.Clear ();
+			later.Clear ();
 			errors.Clear ();
 			pendingScene = null;
 			Time.Reset ();
@@ -244,6 +250,12 @@ namespace UnityEngine
 		{
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
+			frames++;
+			foreach (var answer in later.Where (a => a.frame <= frames).ToList ())
+			{
+				later.Remove (answer);
+				try { answer.action (); } catch (Exception e) { Report (e); }
+			}
 			foreach (MonoBehaviour behaviour in Behaviours ())
 				if (!behaviour.started && behaviour.awoken && behaviour.isActiveAndEnabled) { behaviour.started = true; Call (behaviour, "Start"); }
 			foreach (MonoBehaviour behaviour in Behaviours ())
@@ -397,9 +409,14 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				errors.Add (e.InnerException);
-				Console.Error.WriteLine (e.InnerException);
+				Report (e.InnerException);
 			}
+		}
+
+		private static void Report (Exception e)
+		{
+			errors.Add (e);
+			Console.Error.WriteLine (e);
 		}
 	}
 

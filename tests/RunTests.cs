@@ -104,7 +104,15 @@ public class RunTests : GameTest
 		Assert.Contains ("bonusTimeText: 10s", RunStarted (purchasedObject: 1));
 		Assert.Contains ("scoreText: 2", Run ("wait 6.5"));
 		Assert.Contains ("scoreText: 3", Run ("wait 6"));
+	}
+
+	[Fact]
+	public void AContinueAfterALoseEndsARunningDoubleScore ()
+	{
+		RunStarted (purchasedObject: 1);
 		Run ("hit BallenaEnemigo", "wait 1");
-		Assert.Equal (GameState.NONE, State);
+		Vungle.playAdWithOptions (null);
+		Assert.DoesNotContain ("bonusTimeText", Run ("wait 0.1"));
+		Assert.Contains ("scoreText: 1", Run ("wait 6.5"));
 	}
 }
