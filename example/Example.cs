@@ -51,8 +51,8 @@ public static class Example
 		string said = null;
 		switch (words.Length < 2 && words [0] != "back" ? "" : words [0])
 		{
-		case "wait":
-			Frames ((int) Math.Round (float.Parse (words [1], CultureInfo.InvariantCulture) / Engine.FrameTime));
+		case "wait" when float.TryParse (words [1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+			Frames ((int) Math.Round (seconds / Engine.FrameTime));
 			break;
 		case "tap":
 			said = Tap (words [1]);
@@ -69,7 +69,7 @@ public static class Example
 			Input.PressKey (KeyCode.Escape);
 			Frames (1);
 			break;
-		case "offer":
+		case "offer" when words [1] != "GOLD" || words.Length > 2 && int.TryParse (words [2], out int gold):
 			var offer = new Offer ();
 			if (words [1] == "GOLD") offer.Resources.Add (new Resource { Reference = "GOLD", Quantity = int.Parse (words [2]) });
 			else offer.Features.Add (new Feature { Reference = words [1], Value = words.Length > 2 ? words [2] : string.Empty });

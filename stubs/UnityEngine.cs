@@ -89,7 +89,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour> ()) Engine.Call (behaviour, methodName, value);
 		}
 
-		public static GameObject Find (string name) { return Engine.objects.FirstOrDefault (o => o.name == name && o.activeInHierarchy); }
 	}
 
 	public class Component : Object
@@ -434,7 +433,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -453,7 +451,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color (float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color (float r, float g, float b) : this (r, g, b, 1f) { }
 		public static Color white { get { return new Color (1, 1, 1, 1); } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 
@@ -501,7 +498,7 @@ namespace UnityEngine
 	}
 
 	public enum KeyCode { Escape }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -529,7 +526,7 @@ namespace UnityEngine
 	}
 
 	public enum RuntimePlatform { Android, IPhonePlayer, tvOS }
-	public enum SystemLanguage { English, French, German, Italian, Portuguese, Spanish }
+	public enum SystemLanguage { English }
 
 	public static class Application
 	{
@@ -618,9 +615,8 @@ namespace UnityEngine
 	{
 		public float pitch = 1f;
 		public bool loop;
-		public bool isPlaying { get; private set; }
-		public void Play () { isPlaying = true; }
-		public void Stop () { isPlaying = false; }
+		public void Play () { }
+		public void Stop () { }
 	}
 
 	public class AudioListener : Behaviour

@@ -27,6 +27,10 @@ public class LaunchTests : GameTest
 		Assert.Contains ("levelText: 1", menu);
 		Assert.Equal ("50", Find<UnityEngine.UI.Text> ("toNextLevelText").text);
 		Assert.Equal (0, PlayerPrefs.GetInt ("TUTORIAL"));
+		PlayerPrefs.SetInt ("LEVEL", 8);
+		Start ();
+		Assert.Contains ("levelText: 8", Run ("wait 2"));
+		Assert.Equal ("max.", Find<UnityEngine.UI.Text> ("toNextLevelText").text);
 	}
 
 	[Fact]

@@ -99,8 +99,8 @@ public class OfferTests : GameTest
 	{
 		Returning (0);
 		Run ("tap startButton", "wait 7", "hit BallenaEnemigo", "wait 1");
-		GameObject.Find ("gameController").SendMessage ("onAppLovinEventReceived", "REWARDAPPROVEDINFO");
-		GameObject.Find ("gameController").SendMessage ("onAppLovinEventReceived", "HIDDENREWARDED");
+		Controller.gameObject.SendMessage ("onAppLovinEventReceived", "REWARDAPPROVEDINFO");
+		Controller.gameObject.SendMessage ("onAppLovinEventReceived", "HIDDENREWARDED");
 		Assert.Equal (GameState.INIT, Controller.GetGameState ());
 		Run ("wait 0.1", "hit BallenaEnemigo", "wait 1");
 		Vungle.playAdWithOptions (null);
