@@ -88,7 +88,6 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour> ()) Engine.Call (behaviour, methodName, value);
 		}
-
 	}
 
 	public class Component : Object
