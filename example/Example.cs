@@ -83,13 +83,15 @@ public static class Example
 		return (said == null ? string.Empty : said + "\n") + State ();
 	}
 
-	/// <summary>The scene's name, then each text on screen as name: text.</summary>
+	/// <summary>The scene's name, then each text on screen as name: text; a text whose image is hidden by its animator is left out.</summary>
 	public static string State ()
 	{
 		var state = new StringBuilder ("scene: " + Engine.sceneName + "\n");
 		foreach (GameObject go in Engine.Objects)
 		{
 			Text text = go.GetComponent<Text> ();
+			Animator image = go.transform.parent?.GetComponent<Animator> ();
+			if (image != null && image.GetCurrentAnimatorStateInfo (0).IsName ("hidden")) continue;
 			if (text != null && text.isActiveAndEnabled && text.text.Length > 0) state.Append ("  " + go.name + ": " + text.text + "\n");
 		}
 		return state.ToString ();
@@ -185,7 +187,10 @@ public static class Example
 		Group ("settingsButtons", false, "soundButton", "remindersButton", "tutorialButton", "rateButton", "infoButton", "backSettingsButton");
 		Make ("multiplierText", Make ("multiplierImage", null, typeof (Image)).transform, typeof (Text));
 		Make ("multiplierSmallText", Make ("multiplierSmallImage", null, typeof (Image)).transform, typeof (Text));
-		Make ("exitText", Make ("exitImage", null, typeof (Image)).transform, typeof (Text));
+		// The quit and sound hints show only while the game's `show` trigger plays, two seconds.
+		GameObject exitImage = Make ("exitImage", null, typeof (Image));
+		exitImage.GetComponent<Animator> ().runtimeAnimatorController = new RuntimeAnimatorController ("exit", "hidden").Add ("show", "shown", 2f);
+		Make ("exitText", exitImage.transform, typeof (Text));
 		// The hand shows with the tutorial's text; the short hint shows the text alone.
 		Make ("tutorialHand", Make ("tutorialText", null, typeof (Text)).transform, typeof (Image));
 		Button ("continueButton", null, "continueText", "continueMoneyText");

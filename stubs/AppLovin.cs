@@ -6,7 +6,7 @@ public static class AppLovin
 {
 	private static bool interstitialLoaded;
 
-	public static void SetSdkKey (string sdkKey) { }
+	public static void SetSdkKey (string sdkKey) { Debug.Log ("AppLovin: SDK key " + sdkKey); }
 	public static void InitializeSdk () { Debug.Log ("AppLovin: initialized"); }
 	public static void SetUnityAdListener (string gameObjectName) { Debug.Log ("AppLovin: messages go to " + gameObjectName); }
 	public static bool IsIncentInterstitialReady () { return false; }

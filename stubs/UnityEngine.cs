@@ -437,12 +437,11 @@ namespace UnityEngine
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 	}
 
 	public struct Quaternion
 	{
-		public float x, y, z, w;
+		public float w;
 		public static Quaternion identity { get { return new Quaternion { w = 1 }; } }
 	}
 
@@ -854,16 +853,10 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name;
-	}
-
 	public static class SceneManager
 	{
 		/// <summary>The scene is loaded at the end of the frame.</summary>
 		public static void LoadScene (string sceneName) { Engine.LoadScene (sceneName); }
-		public static Scene GetActiveScene () { return new Scene { name = Engine.sceneName }; }
 	}
 }
 
