@@ -35,14 +35,14 @@ public abstract class GameTest : IDisposable
 	protected string Log { get { return log.ToString (); } }
 
 	/// <summary>
-	/// Starts the program anew: the scripts' static fields and the stand-ins' listeners begin empty, as in a
-	/// new process.
+	/// Starts the program anew: the scripts' static fields, the stand-ins' listeners and the outside stand-ins'
+	/// state begin empty, as in a new process (the engine's host resets the engine).
 	/// </summary>
 	protected void Start (RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		Assembly game = typeof (GameControllerScript).Assembly;
 		foreach (FieldInfo field in game.GetTypes ().Concat (typeof (Engine).Assembly.GetTypes ()).Where (t => !t.ContainsGenericParameters).SelectMany (t => t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
-			if (!field.IsInitOnly && !field.IsLiteral && (field.DeclaringType.Assembly == game || typeof (Delegate).IsAssignableFrom (field.FieldType)))
+			if (!field.IsInitOnly && !field.IsLiteral && (field.DeclaringType.Assembly == game || field.DeclaringType.Namespace != "UnityEngine" || typeof (Delegate).IsAssignableFrom (field.FieldType)))
 				field.SetValue (null, field.FieldType.IsValueType ? Activator.CreateInstance (field.FieldType) : null);
 		Example.Start (folder, platform);
 	}

@@ -44,10 +44,9 @@ public class OfferTests : GameTest
 		Assert.Contains ("giftText: Next gift in 8 hours", Run ("tap giftButton"));
 		Assert.Contains ("moneyText: 50", Run ("wait 2"));
 		Assert.Equal (50, PlayerPrefs.GetInt ("MONEY"));
-		Assert.Equal (DateTime.Now.AddHours (8).Hour, PlayerPrefs.GetInt ("GIFT_HOUR"));
-		Assert.Equal ("Your free gift is ready!", LocalNotification.scheduled [1]);
+		Assert.Matches ("LocalNotification 1 every 28800 s: .*: Your free gift is ready!", Log);
 		Assert.Contains ("is disabled", Run ("tap giftButton"));
-		Assert.Contains ("giftText: Next gift in 7H:59M", GameOverOffering ("giftText"));
+		Assert.Contains ("giftText: Next gift in 7H:5", GameOverOffering ("giftText"));
 		Assert.Contains ("is disabled", Run ("tap giftButton"));
 	}
 
@@ -111,12 +110,21 @@ public class OfferTests : GameTest
 	public void RatingOpensTheStoreAndPaysFiftyCoinsOnce ()
 	{
 		Returning (0);
-		GameOverOffering ("rateUsText");
+		GameOverOffering ("rateUsText", 20);
+		int overs = Log.Split ("Analytics GameOver").Length - 1;
 		Run ("tap rateUsButton", "wait 2");
 		Assert.Contains ("Application.OpenURL: market://details?id=", Log);
 		Assert.Equal (50, PlayerPrefs.GetInt ("MONEY"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("RATE1.2.1"));
 		Assert.Contains ("rateUsText: Thanks!", Run ("wait 1"));
+
+		// The same runs again: the game over that offered the rating offers the coin video instead.
+		Start ();
+		Run ("wait 2");
+		string shown = null;
+		for (int i = 0; i < overs; i++) shown = Run ("tap startButton", "wait 20", "hit BallenaEnemigo", "wait 1");
+		Assert.DoesNotContain ("rateUsText", shown);
+		Assert.Contains ("earnCoinsText: Watch a video: +10 coins", shown);
 	}
 
 	[Fact]

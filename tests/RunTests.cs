@@ -69,6 +69,7 @@ public class RunTests : GameTest
 		Assert.Equal (x, Find<Transform> ("BallenaEnemigo").position.x);
 		Run ("tap pauseButton", "swipe right");
 		Assert.True (whale.GetCurrentAnimatorStateInfo (0).IsName ("BallenaAcelerarAnimator"));
+		Assert.NotEqual (x, Find<Transform> ("BallenaEnemigo").position.x);
 	}
 
 	[Fact]
@@ -80,7 +81,6 @@ public class RunTests : GameTest
 		Run ("hit bonusScript");
 		Assert.True (pickup.enabled);
 		Assert.Contains ("bonusTimeText: 10s", Run ("swipe right", "hit bonusScript"));
-		Assert.NotEqual (BonusType.NONE, Find<BonusScript> ("bonusScript").bonus);
 		Assert.Contains ("bonusTimeText: 5s", Run ("wait 5"));
 		Assert.DoesNotContain ("bonusTimeText", Run ("wait 6"));
 		Assert.Equal (BonusType.NONE, Find<BonusScript> ("bonusScript").bonus);

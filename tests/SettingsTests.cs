@@ -21,9 +21,8 @@ public class SettingsTests : GameTest
 	public void RemindersOffCancelsTheGiftReminder ()
 	{
 		Menu ();
-		LocalNotification.scheduled [1] = "gift";
 		Assert.Contains ("exitText: Reminders off", Run ("tap settingsButton", "tap remindersButton"));
-		Assert.False (LocalNotification.scheduled.ContainsKey (1));
+		Assert.Contains ("LocalNotification 1 cancelled", Log);
 		Assert.Equal ("REMINDERS_OFF", PlayerPrefs.GetString ("PLAYER_REMINDERS"));
 		Assert.Contains ("exitText: Reminders on", Run ("tap remindersButton"));
 	}

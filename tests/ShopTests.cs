@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using OnePF;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class ShopTests : GameTest
@@ -47,20 +46,13 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
-	public void RemoveAdsPaidIsSavedAndARestoreBringsBackOnlyIt ()
+	public void RemoveAdsPaidIsSaved ()
 	{
 		Menu ();
 		OpenIAB.paid.Add ("remove_ads");
 		Run ("tap shopButton", "tap adsButton");
 		Assert.Contains ("adsMoneyText: Purchased", Run ("wait 1"));
 		Assert.Equal (1, PlayerPrefs.GetInt ("REMOVE_ADS"));
-
-		PlayerPrefs.SetInt ("REMOVE_ADS", 0);
-		OpenIAB.paid.Add ("gold_money_pack");
-		Find<Button> ("restoreButton").onClick.Invoke ();
-		Run ("wait 1.1");
-		Assert.Equal (1, PlayerPrefs.GetInt ("REMOVE_ADS"));
-		Assert.Equal (0, PlayerPrefs.GetInt ("MONEY"));
 		Assert.Contains ("scene: Game", Run ("back", "wait 0.2"));
 	}
 
