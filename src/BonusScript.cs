@@ -414,6 +414,13 @@ public class BonusScript : MonoBehaviour
 	/// </param>
 	public void ActivateObjectBonus(BonusType bonusType)
 	{
+		// A running object bonus is ended first, as a pickup ends it, so two countdowns never stack.
+		if (!objectBonus.Equals(BonusType.NONE) && !objectBonus.Equals(BonusType.SHIELD))
+		{
+			bonusTime = 0;
+			FinishObjectBonus();
+		}
+		
 		objectBonus = bonusType;
 		
 		// An object bonus replaces a running pickup bonus the same way, by zeroing the countdown

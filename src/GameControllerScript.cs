@@ -237,9 +237,10 @@ public class GameControllerScript : MonoBehaviour {
         }
 
 		// Saves the in-memory coin count before reloading, since coins picked up during a run live
-		// only in the money field until Lose or this handler stores them.
+		// only in the money field until Lose or this handler stores them. A reward that is still
+		// counting up has already stored its higher total, which is kept.
 		homeButton.GetComponent<Button> ().onClick.AddListener (() => {
-			CustomPlayerPrefs.SetInt ("MONEY", money);
+			CustomPlayerPrefs.SetInt ("MONEY", Mathf.Max (money, CustomPlayerPrefs.GetInt ("MONEY")));
 			SceneManager.LoadScene ("Game");
 		});
 
@@ -370,8 +371,8 @@ public class GameControllerScript : MonoBehaviour {
 
 		giftButton.GetComponent<Button> ().onClick.AddListener (() => {
 			// Gift of 50 coins. StartIncrementTotalMoney stores the total at once and animates the
-			// counter up to it.
-			finalMoney = money + 50;
+			// counter up to it; the stored total already holds a reward that is still counting up.
+			finalMoney = CustomPlayerPrefs.GetInt ("MONEY") + 50;
 			StartIncrementTotalMoney ();
 
 			giftButton.GetComponent<Image> ().sprite = blueButtonSprite;
@@ -437,6 +438,7 @@ public class GameControllerScript : MonoBehaviour {
                 texture.Apply();
 
                 byte[] bytes = texture.EncodeToPNG();
+                Destroy(texture);
                 File.WriteAllBytes(Application.persistentDataPath + "/TwitterImage.png", bytes);
 
                 string screenShotUri = Application.persistentDataPath + "/TwitterImage.png";
@@ -572,6 +574,9 @@ public class GameControllerScript : MonoBehaviour {
 
 			int batchMoney = SplashControllerScript.batchGold;
 			bool batchNoAds = SplashControllerScript.batchNoAds;
+			// Claimed, so a later offer that grants nothing does not flag them again.
+			SplashControllerScript.batchGold = 0;
+			SplashControllerScript.batchNoAds = false;
 
 			if (batchMoney > 0) {
 				finalMoney = money + batchMoney;
@@ -1032,7 +1037,7 @@ public class GameControllerScript : MonoBehaviour {
 			rateUsButton.enabled = false;
 			startButton.Select ();
 
-			finalMoney = money + 50;
+			finalMoney = CustomPlayerPrefs.GetInt ("MONEY") + 50;
 			StartIncrementTotalMoney ();
 		}
 	}
@@ -1190,6 +1195,8 @@ public class GameControllerScript : MonoBehaviour {
 	/// </summary>
 	private void StartIncrementTotalMoney () {
 		CustomPlayerPrefs.SetInt ("MONEY", finalMoney);
+		// A counter still running from an earlier reward goes on to the new total, not twice as fast.
+		CancelInvoke ("IncrementTotalMoney");
 		InvokeRepeating ("IncrementTotalMoney", 0.2f, 0.01f);
 		ganarMonedasScript.StartAnimation ();
 	}
@@ -1398,7 +1405,7 @@ public class GameControllerScript : MonoBehaviour {
 			earnCoinsText.text = "+10 " + languageManager.GetTextValue ("coins");
 			earnCoinsButton.enabled = false;
 
-			finalMoney = money + 10;
+			finalMoney = CustomPlayerPrefs.GetInt ("MONEY") + 10;
 			StartIncrementTotalMoney ();
 		} else {
             // Marks the video continue as used, so ShowContinue offers only the paid continue for

@@ -66,7 +66,11 @@ public class GanarMonedasScript : MonoBehaviour
 	public void StartAnimation()
 	{
 		gameObject.SetActive(true);
-		moneyList = new ArrayList();
+		// Coins still falling from an earlier shower stay in the list, so Update still destroys them.
+		if (moneyList == null)
+		{
+			moneyList = new ArrayList();
+		}
 		// 0.05 s between coins gives about 20 coins per second.
 		InvokeRepeating ("CreateMoney", 0f, 0.05f);
 		

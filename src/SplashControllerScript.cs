@@ -86,7 +86,11 @@ public class SplashControllerScript: MonoBehaviour {
 		{
 			// Destroying only this component leaves the duplicate's GameObject in the scene.
 			Destroy (this);
-			Destroy (languageManager);
+			// The language manager is the singleton that the surviving instance keeps using, so it
+			// is destroyed only when it is another one.
+			if (languageManager != instance.languageManager) {
+				Destroy (languageManager);
+			}
 		}
 
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.tvOS) {
@@ -316,6 +320,7 @@ public class SplashControllerScript: MonoBehaviour {
 										// has not loaded, keeping a ready ad for ShowAd.
 										if (!interstitial.IsLoaded()) {
 											
+											interstitial.Destroy ();
 											interstitial = new InterstitialAd (adMobId);
 											
 											AdRequest request = new AdRequest.Builder().Build();
@@ -371,7 +376,7 @@ public class SplashControllerScript: MonoBehaviour {
 
 					} else {
 						
-						adType = AdType.CHARTBOOST;
+						adType = AdType.APPLOVIN;
 					}
 					
 					break;
@@ -385,7 +390,7 @@ public class SplashControllerScript: MonoBehaviour {
 						
 					} else {
 
-						adType = AdType.ADMOB;
+						adType = AdType.CHARTBOOST;
 					}
 
 				break;

@@ -87,7 +87,7 @@ public class LaunchTests : GameTest
 		PlayerPrefs.SetInt ("PURCHASED_OBJECT", 0);
 		for (int i = 0; i < 8; i++) Run ("tap startButton", "wait 0.5", "hit BallenaEnemigo", "wait 1");
 		string[] ads = Log.Split ('\n').Where (l => l.Contains ("interstitial")).ToArray ();
-		Assert.Equal (new [] { "AdMob: interstitial loaded", "AdMob: interstitial shown", "AppLovin: interstitial loaded", "AppLovin: interstitial shown", "Chartboost: interstitial shown" }, ads);
+		Assert.Equal (new [] { "AdMob: interstitial destroyed", "AdMob: interstitial loaded", "AdMob: interstitial shown", "AppLovin: interstitial loaded", "AppLovin: interstitial shown", "Chartboost: interstitial shown" }, ads);
 	}
 
 	[Fact]

@@ -26,10 +26,12 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void HomeShowsTheMenu ()
+	public void HomeShowsTheMenuAndKeepsACountingReward ()
 	{
-		Assert.Contains ("finalScoreText", GameOver ());
-		Assert.DoesNotContain ("finalScoreText", Run ("tap homeButton"));
+		Assert.Contains ("giftText: Get your free gift!", GameOver ());
+		// The gift's coins still count up when home is pressed, and are kept whole.
+		Assert.DoesNotContain ("finalScoreText", Run ("tap giftButton", "tap homeButton"));
+		Assert.Equal (50, PlayerPrefs.GetInt ("MONEY"));
 		Assert.Contains ("homeButton is not shown", Run ("tap homeButton"));
 		Assert.Equal (GameState.NONE, Find<GameControllerScript> ("gameController").GetGameState ());
 	}
