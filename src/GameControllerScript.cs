@@ -397,8 +397,8 @@ public class GameControllerScript : MonoBehaviour {
 			// 8 h = 28800 s, used as both the delay and the repeat interval of reminder
 			// notification 1. That id is cancelled when the gift becomes claimable or reminders
 			// are turned off.
-			int hours = 8 * 3600;
-            LocalNotification.SendRepeatingNotification(1, hours, hours, "Speedy Whales", languageManager.GetTextValue("notification"), new Color32(0, 0, 0, 0), true, true, true, "notify_icon_big");
+			int seconds = 8 * 3600;
+            LocalNotification.SendRepeatingNotification(1, seconds, seconds, "Speedy Whales", languageManager.GetTextValue("notification"), new Color32(0, 0, 0, 0), true, true, true, "notify_icon_big");
 		});
 
 		newWhaleText.text = languageManager.GetTextValue ("newwhale");

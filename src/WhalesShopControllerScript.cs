@@ -58,26 +58,26 @@ public class WhalesShopControllerScript: MonoBehaviour {
 
 	void StartButtonAction() {
 
-		int ww = panel.GetCurrentWhaleID ();
+		int whaleId = panel.GetCurrentWhaleID ();
 
 		// An ID of -1 means the random choice; a whale is then picked from the saved
 		// comma-separated WHALES list.
-		if (ww == -1) {
+		if (whaleId == -1) {
 
 			CustomPlayerPrefs.SetInt ("WHALE_RANDOM", 1);
 
 			string whalesListString = CustomPlayerPrefs.GetString ("WHALES");
 			string[] whalesList = whalesListString.Split (new char[]{ ',' });
 
-			// If the picked entry fails to parse, TryParse sets ww to 0.
-			int.TryParse (whalesList [UnityEngine.Random.Range (0, whalesList.Length)], out ww);
+			// If the picked entry fails to parse, TryParse sets whaleId to 0.
+			int.TryParse (whalesList [UnityEngine.Random.Range (0, whalesList.Length)], out whaleId);
 
 		} else {
 
 			CustomPlayerPrefs.SetInt ("WHALE_RANDOM", 0);
 		}
 
-		CustomPlayerPrefs.SetInt ("WHALE_SELECTED", ww);
+		CustomPlayerPrefs.SetInt ("WHALE_SELECTED", whaleId);
 		SceneManager.LoadScene ("Game");
 	}
 
