@@ -112,7 +112,7 @@ public class GameControllerScript : MonoBehaviour {
 
 	public Image exitImage;
 	public Text exitText;
-	System.DateTime dateTime, targetDate;
+	DateTime dateTime, targetDate;
 	private bool exitAvailable;
 
 	//Level
@@ -383,7 +383,7 @@ public class GameControllerScript : MonoBehaviour {
 
 			// The next gift is due 8 hours from now, stored as separate fields to minute
 			// precision. Lose rebuilds it into a DateTime to compare against the current time.
-			DateTime newTimeGift = System.DateTime.Now;
+			DateTime newTimeGift = DateTime.Now;
 			newTimeGift = newTimeGift.AddHours (8);
 
 			CustomPlayerPrefs.SetInt ("GIFT_YEAR", newTimeGift.Year);
@@ -598,7 +598,7 @@ public class GameControllerScript : MonoBehaviour {
 			bool showSplashText = false;
 			string splashText = string.Empty;
 			if (batchMoney > 0) {
-				splashText = splashText + languageManager.GetTextValue ("batchevent1") + batchMoney.ToString ().Trim () + languageManager.GetTextValue ("batchevent2");
+				splashText = splashText + languageManager.GetTextValue ("batchevent1") + batchMoney + languageManager.GetTextValue ("batchevent2");
 				showSplashText = true;
 			}
 			if (batchNoAds) {

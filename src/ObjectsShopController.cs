@@ -132,12 +132,12 @@ public class ObjectsShopController : MonoBehaviour {
             sound.Play();
         }
 
-        UnityEngine.UI.Text multiplierText = multiplierButton.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>();
-        UnityEngine.UI.Text invisibleText = invisibleButton.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>();
-        UnityEngine.UI.Text shieldText = shieldButton.transform.GetChild(0).GetComponent<UnityEngine.UI.Text>();
-        UnityEngine.UI.Text multiplierPriceText = multiplierButton.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>();
-        UnityEngine.UI.Text invisiblePriceText = invisibleButton.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>();
-        UnityEngine.UI.Text shieldPriceText = shieldButton.transform.GetChild(1).GetComponent<UnityEngine.UI.Text>();
+        Text multiplierText = multiplierButton.transform.GetChild(0).GetComponent<Text>();
+        Text invisibleText = invisibleButton.transform.GetChild(0).GetComponent<Text>();
+        Text shieldText = shieldButton.transform.GetChild(0).GetComponent<Text>();
+        Text multiplierPriceText = multiplierButton.transform.GetChild(1).GetComponent<Text>();
+        Text invisiblePriceText = invisibleButton.transform.GetChild(1).GetComponent<Text>();
+        Text shieldPriceText = shieldButton.transform.GetChild(1).GetComponent<Text>();
 
         Color c = new Color(255, 255, 255, 255);
 

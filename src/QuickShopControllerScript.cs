@@ -72,9 +72,9 @@ public class QuickShopControllerScript : MonoBehaviour
 
         if (skus.Count == 4)
         {
-            bronzeMoneyText.text = skus["bronze_money_pack"].ToString();
-            silverMoneyText.text = skus["silver_money_pack"].ToString();
-            goldMoneyText.text = skus["gold_money_pack"].ToString();
+            bronzeMoneyText.text = skus["bronze_money_pack"];
+            silverMoneyText.text = skus["silver_money_pack"];
+            goldMoneyText.text = skus["gold_money_pack"];
         }
         else
         {

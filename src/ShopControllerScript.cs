@@ -119,9 +119,9 @@ public class ShopControllerScript: MonoBehaviour {
 		// Prices are shown only when all four SKUs came back; any other count, including a null
 		// list before the inventory query finished, disables every purchase button.
 		if (products.Count == 4) {
-			bronzeMoneyText.text = products["bronze_money_pack"].ToString();
-			silverMoneyText.text = products["silver_money_pack"].ToString();
-			goldMoneyText.text = products["gold_money_pack"].ToString();
+			bronzeMoneyText.text = products["bronze_money_pack"];
+			silverMoneyText.text = products["silver_money_pack"];
+			goldMoneyText.text = products["gold_money_pack"];
 			
 			// Once ad removal is owned the button is switched off and shows the purchased label in
 			// place of a price.
@@ -132,7 +132,7 @@ public class ShopControllerScript: MonoBehaviour {
 			}
 			else {
 				
-				adsMoneyText.text = products["remove_ads"].ToString();
+				adsMoneyText.text = products["remove_ads"];
 			}
 			
 		}
