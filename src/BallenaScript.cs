@@ -313,7 +313,7 @@ public class BallenaScript : MonoBehaviour {
 			// Only one splash at a time. DestroySplash clears the reference after 0.4 seconds,
 			// which allows the next one.
 			if(newSplash==null){
-				newSplash= Instantiate(splash,new Vector3(splash.position.x,splash.position.y,splash.position.z),splash.rotation) as Transform;
+				newSplash= Instantiate(splash,splash.position,splash.rotation) as Transform;
 	            newSplash.localScale= new Vector3(.75f,.75f,1);
 	            newSplash.gameObject.SetActive(true);
 	            newSplash.GetComponent<Animator>().SetBool("stop", true);

@@ -383,8 +383,7 @@ public class GameControllerScript : MonoBehaviour {
 
 			// The next gift is due 8 hours from now, stored as separate fields to minute
 			// precision. Lose rebuilds it into a DateTime to compare against the current time.
-			DateTime newTimeGift = DateTime.Now;
-			newTimeGift = newTimeGift.AddHours (8);
+			DateTime newTimeGift = DateTime.Now.AddHours (8);
 
 			CustomPlayerPrefs.SetInt ("GIFT_YEAR", newTimeGift.Year);
 			CustomPlayerPrefs.SetInt ("GIFT_MONTH", newTimeGift.Month);
@@ -443,9 +442,8 @@ public class GameControllerScript : MonoBehaviour {
 
                 string screenShotUri = Application.persistentDataPath + "/TwitterImage.png";
 
-                string link = string.Empty;
                 int maxScore = CustomPlayerPrefs.GetInt("MAX_SCORE");
-                link = "Android https://play.google.com/store/apps/details?id=com.lanmedex.SpeedyWhales";
+                string link = "Android https://play.google.com/store/apps/details?id=com.lanmedex.SpeedyWhales";
 
                 string tweet_text = languageManager.GetTextValue("twittershare1") + maxScore + languageManager.GetTextValue("twittershare2") + link;
 
@@ -665,8 +663,7 @@ public class GameControllerScript : MonoBehaviour {
 	void Lose () {
 		// Displayed and stored scores are the raw score times the multiplier, truncated. For
 		// example, 37 points at x1.5 gives 55.
-		double maxScoreDouble = score * multiplier;
-		int maxScore = (int) maxScoreDouble;
+		int maxScore = (int) (score * multiplier);
 
 		//Max score
 		if (maxScore > CustomPlayerPrefs.GetInt ("MAX_SCORE")) {
@@ -695,9 +692,8 @@ public class GameControllerScript : MonoBehaviour {
 		int crashes = CustomPlayerPrefs.GetInt ("MAX_CRASHES");
 		crashes++;
 		CustomPlayerPrefs.SetInt ("MAX_CRASHES", crashes);
-		int maxScore2 = CustomPlayerPrefs.GetInt ("MAX_SCORE");
 
-		GooglePlayServicesUtil.SetScore (maxScore2, crashes);
+		GooglePlayServicesUtil.SetScore (CustomPlayerPrefs.GetInt ("MAX_SCORE"), crashes);
 
 		// Only the achievement for this run's score band is reported. Lower bands are assumed to
 		// have been reported by earlier runs.
@@ -801,12 +797,11 @@ public class GameControllerScript : MonoBehaviour {
 		screen.GetComponent<Animator> ().enabled = true;
 		gameState = GameState.NONE;
 
-		string newGameOver = "GameOver";
 		Dictionary<string, object> parameters = new Dictionary <string, object>();
 		parameters.Add("points", maxScore);
 		parameters.Add("coins", money);
 		parameters.Add ("cashes", crashes);
-		Analytics.CustomEvent(newGameOver, parameters);
+		Analytics.CustomEvent("GameOver", parameters);
     }
 
     /// <summary>
@@ -1150,8 +1145,7 @@ public class GameControllerScript : MonoBehaviour {
 			score++;
 		}
 
-		double maxScoreDouble = score * multiplier;
-		int maxScore = (int) maxScoreDouble;
+		int maxScore = (int) (score * multiplier);
 		scoreText.text = maxScore.ToString ();
 
 		// Each level-up fires once per run because internalLevel must equal the previous level.
@@ -1311,8 +1305,7 @@ public class GameControllerScript : MonoBehaviour {
         if (currentLevel < 5) {
             nextLevelPoints = currentLevel * 50;
         } else if (currentLevel >= 5 && currentLevel < 8) {
-            int level = currentLevel;
-            switch (level)
+            switch (currentLevel)
             {
                 case 5:
                     nextLevelPoints = 300;
