@@ -52,7 +52,7 @@ public class BallenaScript : MonoBehaviour {
 
 		// A stored value of 1 means the tutorial has not been completed. Any other value,
 		// including a missing key read as 0, skips it.
-		tutorial = CustomPlayerPrefs.GetInt("TUTORIAL")==1? true: false;
+		tutorial = CustomPlayerPrefs.GetInt("TUTORIAL")==1;
 		if(tutorial){
 			tutorialStep=0;
 

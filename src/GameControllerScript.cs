@@ -587,7 +587,7 @@ public class GameControllerScript : MonoBehaviour {
 			selectSound.Play ();
 		});
 
-		tutorial = CustomPlayerPrefs.GetInt ("TUTORIAL") == 1 ? true : false;
+		tutorial = CustomPlayerPrefs.GetInt ("TUTORIAL") == 1;
 		// The batch banner is suppressed while the tutorial is active.
 		if (SplashControllerScript.batchUnlock && !tutorial) {
 			int batchMoney = SplashControllerScript.batchGold;
@@ -920,47 +920,47 @@ public class GameControllerScript : MonoBehaviour {
 				break;
 			case 1:
 			case 2:
-				whaleFound = money >= 100 ? true : false;
+				whaleFound = money >= 100;
 				break;
 			case 3:
-				whaleFound = money >= 200 ? true : false;
+				whaleFound = money >= 200;
 				break;
 			case 21:
-				whaleFound = (money >= 200 && currentLevel >= 2) ? true : false;
+				whaleFound = money >= 200 && currentLevel >= 2;
 				break;
 			case 31:
-				whaleFound = (money >= 200 && currentLevel >= 3) ? true : false;
+				whaleFound = money >= 200 && currentLevel >= 3;
 				break;
 			case 4:
 			case 5:
 			case 6:
 			case 7:
 			case 8:
-				whaleFound = money >= 300 ? true : false;
+				whaleFound = money >= 300;
 				break;
 			case 9:
-				whaleFound = money >= 400 ? true : false;
+				whaleFound = money >= 400;
 				break;
 			case 22:
-				whaleFound = (money >= 400 && currentLevel >= 2) ? true : false;
+				whaleFound = money >= 400 && currentLevel >= 2;
 				break;
 			case 32:
-				whaleFound = (money >= 400 && currentLevel >= 3) ? true : false;
+				whaleFound = money >= 400 && currentLevel >= 3;
 				break;
 			case 23:
-				whaleFound = (money >= 600 && currentLevel >= 2) ? true : false;
+				whaleFound = money >= 600 && currentLevel >= 2;
 				break;
 			case 33:
-				whaleFound = (money >= 600 && currentLevel >= 3) ? true : false;
+				whaleFound = money >= 600 && currentLevel >= 3;
 				break;
 			case 41:
-				whaleFound = (money >= 800 && currentLevel >= 4) ? true : false;
+				whaleFound = money >= 800 && currentLevel >= 4;
 				break;
 			case 51:
-				whaleFound = (money >= 900 && currentLevel >= 5) ? true : false;
+				whaleFound = money >= 900 && currentLevel >= 5;
 				break;
 			case 61:
-				whaleFound = (money >= 1000 && currentLevel >= 6) ? true : false;
+				whaleFound = money >= 1000 && currentLevel >= 6;
 				break;
 			}
 

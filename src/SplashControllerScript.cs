@@ -309,7 +309,7 @@ public class SplashControllerScript: MonoBehaviour {
 			
 						// SHOW_ADS cycles 0, 1, 2, 0, so an ad is loaded and shown on one call in
 						// every three.
-						showAds = (showAdsCount == 0) ? true : false;
+						showAds = showAdsCount == 0;
 			
 						if (showAds) {
 								switch (adType) {
