@@ -1046,7 +1046,7 @@ public class GameControllerScript : MonoBehaviour {
 		if (score < 10)
 			return;
 
-		char first = scoreText.text.ToCharArray () [0];
+		char first = scoreText.text [0];
 		string continueMoneyString = string.Empty + first;
 		for (int i = 1; i < scoreText.text.Length; i++) {
 			continueMoneyString = continueMoneyString + "0";
